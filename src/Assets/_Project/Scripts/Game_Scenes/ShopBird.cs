@@ -1,0 +1,6 @@
+[System.Serializable]
+public class ShopBird
+{
+	public ShopBirdFlapAnimType flipAnimType;
+	public bool willFlat;
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ZGameMgr : MonoBehaviour
+{
+	public static ZGameMgr instance;
+
+	public string RATEUS_URL_ANDROID;
+	public string RATEUS_URL_IOS;
+	public int NOTIFICATION_ID = 1;
+
+	void Awake()
+	{
+		instance = this;
+	}
+}
