@@ -128,28 +128,24 @@ public static class LeanTween {
 		return Add(go, time, () => { Vector3 from = t.localPosition; return k => t.localPosition = Lerp(from, to, k); });
 	}
 
+	// One coordinate: read when the tween starts, written back through set.
+	static LTDescr Axis(GameObject go, float to, float time, Func<float> get, Action<float> set) {
+		return Add(go, time, () => { float from = get(); return k => set(Lerp(from, to, k)); });
+	}
+
 	public static LTDescr moveY(GameObject go, float to, float time) {
 		Transform t = go.transform;
-		return Add(go, time, () => {
-			float from = t.position.y;
-			return k => { Vector3 p = t.position; p.y = Lerp(from, to, k); t.position = p; };
-		});
+		return Axis(go, to, time, () => t.position.y, y => { Vector3 p = t.position; p.y = y; t.position = p; });
 	}
 
 	public static LTDescr moveLocalY(GameObject go, float to, float time) {
 		Transform t = go.transform;
-		return Add(go, time, () => {
-			float from = t.localPosition.y;
-			return k => { Vector3 p = t.localPosition; p.y = Lerp(from, to, k); t.localPosition = p; };
-		});
+		return Axis(go, to, time, () => t.localPosition.y, y => { Vector3 p = t.localPosition; p.y = y; t.localPosition = p; });
 	}
 
 	public static LTDescr rotateZ(GameObject go, float to, float time) {
 		Transform t = go.transform;
-		return Add(go, time, () => {
-			float from = t.localEulerAngles.z;
-			return k => { Vector3 e = t.localEulerAngles; e.z = Lerp(from, to, k); t.localEulerAngles = e; };
-		});
+		return Axis(go, to, time, () => t.localEulerAngles.z, z => { Vector3 e = t.localEulerAngles; e.z = z; t.localEulerAngles = e; });
 	}
 
 	public static LTDescr rotateLocal(GameObject go, Vector3 to, float time) {
