@@ -41,8 +41,8 @@ namespace UnityEngine
 		}
 		internal static IEnumerable<T> FindAll<T>()
 		{
-			foreach (GameObject go in Host.s_objects.ToArray())
-				if (go.GetComponent<T>() is T found && go.IsLive && go.activeInHierarchy)
+			for (int i = 0; i < Host.s_objects.Count; i++)
+				if (Host.s_objects[i].GetComponent<T>() is T found && Host.s_objects[i].IsLive && Host.s_objects[i].activeInHierarchy)
 					yield return found;
 		}
 	}
