@@ -15,7 +15,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
@@ -25,8 +24,6 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return s_values.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue = 0) { return s_values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static void SetInt(string key, int value) { s_values[key] = value; }
-		public static string GetString(string key, string defaultValue = "") { return s_values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static void SetString(string key, string value) { s_values[key] = value; }
 		public static void DeleteAll() { s_values.Clear(); }
 		public static void Save() { }
 	}
@@ -45,8 +42,7 @@ namespace UnityEngine
 	public class Texture : Object { }
 	public class Texture2D : Texture
 	{
-		public int width, height;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 	public class Sprite : Object
 	{
@@ -99,10 +95,9 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float pitch = 1f, volume = 1f;
+		public float pitch = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { clip = oneShot; Play(); }
 	}
 
 	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
@@ -168,17 +163,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-	}
+	public class CircleCollider2D : Collider2D { }
 
 	public class Collision2D
 	{
 		public Collision2D(GameObject other) { gameObject = other; }
 		public GameObject gameObject { get; private set; }
-		public Transform transform { get { return gameObject.transform; } }
-		public Collider2D collider { get { return gameObject.GetComponent<Collider2D>(); } }
 	}
 
 	public class Camera : Behaviour
@@ -251,7 +241,6 @@ namespace UnityEngine
 
 		public void Emit(int count) { particleCount += count; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 		public void Clear() { particleCount = 0; }
 		public MainModule main { get { return new MainModule(this); } }
 
@@ -268,7 +257,6 @@ namespace UnityEngine
 			public Color colorMin, colorMax;
 			public MinMaxGradient(Color color) { colorMin = colorMax = color; }
 			public MinMaxGradient(Color min, Color max) { colorMin = min; colorMax = max; }
-			public Color color { get { return colorMax; } }
 		}
 	}
 }

@@ -112,11 +112,6 @@ namespace UnityEngine
 					return found;
 			return default(T);
 		}
-		public T GetComponentInChildren<T>()
-		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : default(T);
-		}
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			List<T> found = new List<T>();
@@ -153,7 +148,6 @@ namespace UnityEngine
 		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
 		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
-		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
 		public void SendMessage(string methodName, object value = null) { m_gameObject.SendMessage(methodName, value); }
 	}
 
@@ -178,7 +172,6 @@ namespace UnityEngine
 		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
 		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
 		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
 
 		public void SetParent(Transform p, bool worldPositionStays = true)
 		{
@@ -253,16 +246,14 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
-		public static float fixedDeltaTime { get { return Host.FrameTime; } }
 		public static int frameCount { get; internal set; }
 	}
 
 	public static class Input
 	{
-		internal static bool s_down, s_up, s_held;
+		internal static bool s_down, s_up;
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_up; }
-		public static bool GetMouseButton(int button) { return button == 0 && s_held; }
 	}
 
 	public static class Resources
@@ -313,7 +304,6 @@ namespace UnityEngine
 			Time.time += FrameTime;
 			Input.s_down = s_pressed;
 			Input.s_up = s_released;
-			Input.s_held = (Input.s_held || s_pressed) && !s_released;
 			s_pressed = s_released = false;
 
 			foreach (MonoBehaviour b in s_starts.ToArray())
@@ -350,7 +340,7 @@ namespace UnityEngine
 			s_bodies.Clear();
 			s_behaviours.Clear();
 			s_starts.Clear();
-			s_pressed = s_released = Input.s_down = Input.s_up = Input.s_held = false;
+			s_pressed = s_released = Input.s_down = Input.s_up = false;
 			Time.time = 0;
 			Time.frameCount = 0;
 			PlayerPrefs.DeleteAll();
