@@ -25,6 +25,7 @@ public class LTDescr {
 
 	public LTDescr setEase(LeanTweenType type) { ease = type; return this; }
 	public LTDescr setOnComplete(Action onComplete) { m_onComplete = onComplete; return this; }
+	public LTDescr setOnComplete(Action<object> onComplete, object onCompleteParam) { m_onComplete = () => onComplete(onCompleteParam); return this; }
 	public LTDescr setLoopPingPong() { pingPong = true; return this; }
 	public LTDescr setDelay(float delay) { this.delay = delay; return this; }
 	public LTDescr setRepeat(int repeat) { this.repeat = repeat; return this; }

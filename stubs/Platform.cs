@@ -19,7 +19,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class AndroidJavaClass {
+	public class AndroidJavaClass : IDisposable {
 		public record Notification(int Id, long Delay, string Title, string Message);
 
 		static readonly Dictionary<int, Notification> s_pending = new Dictionary<int, Notification>();
@@ -34,6 +34,8 @@ namespace UnityEngine {
 		public AndroidJavaClass(string className) {
 			m_className = className;
 		}
+
+		public void Dispose() { }
 
 		public void CallStatic(string method, params object[] args) {
 			Console.WriteLine(m_className + "." + method + "(" + string.Join(", ", args) + ")");

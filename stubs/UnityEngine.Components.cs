@@ -94,10 +94,9 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float pitch = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; }
+		public AudioClip LastOneShot { get; private set; }
+		public void PlayOneShot(AudioClip clip) { LastOneShot = clip; }
 	}
 
 	public enum RigidbodyType2D { Dynamic, Kinematic, Static }

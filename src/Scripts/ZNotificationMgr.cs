@@ -4,6 +4,7 @@ using System;
 #if UNITY_IOS
 using NotificationServices = UnityEngine.iOS.NotificationServices;
 using LocalNotification = UnityEngine.iOS.LocalNotification;
+using CalendarUnit = UnityEngine.iOS.CalendarUnit;
 #endif
 
 public class ZNotificationMgr : ZSingleton<ZNotificationMgr> {
@@ -32,7 +33,7 @@ public class ZNotificationMgr : ZSingleton<ZNotificationMgr> {
 	}
 
 	public void ClearNotifications(){
-		AndroidJavaClass c = new AndroidJavaClass(fullClassName);
+		using AndroidJavaClass c = new AndroidJavaClass(fullClassName);
 		if (c != null)
 		{
 			c.CallStatic("CancelNotification", ZGameMgr.instance.NOTIFICATION_ID);
@@ -43,12 +44,12 @@ public class ZNotificationMgr : ZSingleton<ZNotificationMgr> {
 		bool sound = true, bool vibrate = true, bool lights = true,
 		string bigIcon = "", NotificationExecuteMode executeMode = NotificationExecuteMode.Inexact)
 	{
-		AndroidJavaClass c = new AndroidJavaClass(fullClassName);
+		using AndroidJavaClass c = new AndroidJavaClass(fullClassName);
 		if (c != null)
 		{
 			c.CallStatic("SetNotification",
 				id,
-				delay * 10000,
+				delay * 60000,
 				title,
 				message,
 				message,

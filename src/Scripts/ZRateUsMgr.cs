@@ -25,7 +25,7 @@ public class ZRateUsMgr : ZSingleton<ZRateUsMgr> {
 	public void ShowRateUs(){
         MobileNativeRateUs rate = new MobileNativeRateUs("Like this game?", "Please rate to support future updates!");
         rate.SetAndroidAppUrl(ZGameMgr.instance.RATEUS_URL_ANDROID);
-        rate.SetAppleId(ZGameMgr.instance.RATEUS_URL_IOS);
+        rate.SetAppleId(ZGameMgr.instance.RATEUS_APPLE_ID);
         rate.Start();
         rate.OnComplete += OnRatePopUpClose;
 	}

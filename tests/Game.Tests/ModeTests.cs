@@ -96,6 +96,10 @@ public class ModeTests
 		Assert.Equal(G.m_shaderTransparent, pipe.material.shader);
 		Assert.True(pipe.material.color.a < 0.5f);
 		Assert.Equal(1f, poles[1].m_topPipeObject.GetComponent<Renderer>().material.color.a);
+		Host.Run(2f); // the fade is over: a pole set up again stays opaque
+		poles[0].Spawn(0, 0);
+		Host.Frame();
+		Assert.Equal(1f, pipe.material.color.a);
 
 		PassMany(s, 8);
 		Assert.False(G.m_textMessage.gameObject.activeInHierarchy && G.m_textMessage.text.StartsWith("LEVEL"));
@@ -155,6 +159,25 @@ public class ModeTests
 		PoleObject[] poles = Live(s);
 		Assert.Contains(poles, p => p.m_topPipeObject2.activeSelf);
 		Assert.Contains(poles, p => !p.m_topPipeObject2.activeSelf);
+	}
+
+	[Fact]
+	public void SpawnTuning_EveryEntryOfTheListComesRound()
+	{
+		foreach (int mode in new[] { 1, 3 })
+		{
+			PlayScene s = Open(mode);
+			PlayScene.Set(s.CurrentMode, "m_listSpawnTuning", new List<int> { 0, 1, 2, 3 });
+			s.Tap();
+			int lastEntry = 0;
+			for (int i = 0; i < 12; i++)
+			{
+				s.Pass();
+				if ((int)PlayScene.Get(Newest(s), "m_tuningDifficulty") == 3)
+					lastEntry++;
+			}
+			Assert.True(lastEntry >= 2, "mode " + mode);
+		}
 	}
 
 	[Fact]

@@ -10,7 +10,7 @@ public class SceneryTests
 {
 	// ---- helpers
 	static PlayScene Scene(int seed = 1) { PlayScene s = PlayScene.Build(seed); Host.Frame(); return s; }
-	static AudioClip Played { get { return ZSingleton<ZAudioMgr>.Instance.GetComponent<AudioSource>().clip; } }
+	static AudioClip Played { get { return ZSingleton<ZAudioMgr>.Instance.GetComponent<AudioSource>().LastOneShot; } }
 	static void Near(float expected, float actual, float tol = 0.01f) { Assert.InRange(actual, expected - tol, expected + tol); }
 	static void Between(float a, float b, float v) { Assert.InRange(v, Mathf.Min(a, b) - 0.001f, Mathf.Max(a, b) + 0.001f); }
 	static GameObject Obj(string name, params System.Type[] comps) { return PlayScene.Make(name, null, comps); }
@@ -178,11 +178,11 @@ public class SceneryTests
 	}
 
 	// ---- job 7: scenery blocks
-	static void Placed(Transform t, float x, float zBefore)
+	static void Placed(Transform t, float x, float houseZ = 0)
 	{
 		Near(x, t.localPosition.x);
 		Near(-42, t.localPosition.y);
-		Between(zBefore - 30, -92, t.localPosition.z);
+		Between(houseZ - 30, -92, t.localPosition.z);
 	}
 
 	[Fact]
@@ -197,10 +197,9 @@ public class SceneryTests
 			t.localPosition = Vector3.zero;
 		house.sharedMaterial = null;
 		b.gameObject.SetActive(true);
-		float z = b.transform.position.z;
-		Placed(objs[0], 38.2f, z);
-		Placed(objs[1], -32.2f, z);
-		Placed(objs[2], 19.2f, z);
+		Placed(objs[0], 38.2f);
+		Placed(objs[1], -32.2f);
+		Placed(objs[2], 19.2f);
 		Assert.Contains(house.sharedMaterial, b.HouseMaterials);
 	}
 
@@ -215,9 +214,8 @@ public class SceneryTests
 		HashSet<Material> mats = new HashSet<Material>();
 		for (int i = 0; i < 12; i++)
 		{
-			float before = bush.position.z;
 			b.RefreshStageBlock();
-			Placed(bush, 38.2f, before);
+			Placed(bush, 38.2f);
 			zs.Add(bush.localPosition.z);
 			mats.Add(house.sharedMaterial);
 		}
@@ -236,9 +234,8 @@ public class SceneryTests
 		HashSet<Object> shown = new HashSet<Object>();
 		for (int i = 0; i < 12; i++)
 		{
-			float left = bushes[1].position.z;
 			b.RefreshStageBlock();
-			Placed(bushes[1], -32.2f, left);
+			Placed(bushes[1], -32.2f);
 			Assert.Single(persons, p => p.activeSelf);
 			shown.Add(persons.First(p => p.activeSelf));
 			shown.Add(house.sharedMaterial);
@@ -607,12 +604,13 @@ public class SceneryTests
 	{
 		Host.Reset();
 		PlatformSpinning p = Obj("Platform", typeof(PlatformSpinning)).GetComponent<PlatformSpinning>();
+		p.m_objectToSpin = Obj("Target");
 		p.MakeSpin();
 		float[] expected = { 90, 180, 180, 180, 270, 360, 360, 360, 270, 180, 180 };
 		foreach (float z in expected)
 		{
 			Host.Run(0.5f);
-			Near(z, p.transform.localEulerAngles.z, 0.5f);
+			Near(z, p.m_objectToSpin.transform.localEulerAngles.z, 0.5f);
 		}
 	}
 }

@@ -86,7 +86,7 @@ public class ServiceTests
 		AndroidJavaClass.Notification pending = Assert.Single(AndroidJavaClass.Pending).Value;
 		Assert.Equal("Flippy Bottle Extreme!", pending.Title);
 		Assert.Equal("Come back!", pending.Message);
-		Assert.Equal(50000L, pending.Delay);
+		Assert.Equal(5 * 60000L, pending.Delay);
 
 		notifications.ClearNotifications();
 		Assert.Empty(AndroidJavaClass.Pending);

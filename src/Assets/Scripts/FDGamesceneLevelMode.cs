@@ -518,14 +518,14 @@ public class FDGamesceneLevelMode : FDGamesceneInstance
 
         m_currentSpawnTuningTypeCount++;
 
-        if(m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count-1)
+        if(m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count)
         {
             m_currentSpawnTuningTypeCount = 0;
         }
 
         m_currentSpawnTuningCount++;
 
-        if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count - 1)
+        if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count)
         {
             m_currentSpawnTuningCount = 0;
         }

@@ -15,6 +15,7 @@ public class ModesEntry : MonoBehaviour {
 
 		m_textBestScore.text = "BEST " + bestScore;
 		LeanTween.cancel(this.gameObject);
+		this.transform.localScale = Vector3.one;
 	}
 
 	public void HighlightMode(Color p_color)

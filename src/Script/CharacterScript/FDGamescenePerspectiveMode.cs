@@ -101,6 +101,7 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
         
 	}
 
+    Vector3 velo = Vector3.one;
 	public override void Gamescene_Update ()
     {
         
@@ -126,7 +127,6 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
 			break;
 		}
 
-        Vector3 velo = Vector3.one;
         Vector3 target = new Vector3(m_scriptCharacter.transform.position.x - 160, 0, 0);
         target.y = Mathf.Clamp(m_scriptCharacter.transform.position.y + 25, -5, 145);
         Camera.main.transform.position = Vector3.SmoothDamp(Camera.main.transform.position, target, ref velo, Time.deltaTime * 2.5f);
@@ -465,11 +465,11 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
         p.Tuning_SetGapDistance(gapDistance);
 
         m_currentSpawnTuningTypeCount++;
-        if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count - 1)
+        if (m_currentSpawnTuningTypeCount >= m_listSpawnTuningType.Count)
             m_currentSpawnTuningTypeCount = 0;
 
         m_currentSpawnTuningCount++;
-        if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count - 1)
+        if (m_currentSpawnTuningCount >= m_listSpawnTuning.Count)
             m_currentSpawnTuningCount = 0;
 
         p.isNextPipe = false;

@@ -9,8 +9,7 @@ public class ZAudioMgr : ZSingleton<ZAudioMgr>
 		{
 			source = gameObject.AddComponent<AudioSource>();
 		}
-		source.clip = p_clip;
 		source.pitch = p_pitch;
-		source.Play();
+		source.PlayOneShot(p_clip);
 	}
 }

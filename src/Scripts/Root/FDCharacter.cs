@@ -264,14 +264,14 @@ public class FDCharacter : MonoBehaviour
 
     #region Coin
     public GameObject m_objectCoin;
-    GameObject currentCoinObject;
     public AudioClip m_audioBumpCoin;
     void Coin_Fadeout()
     {
         LeanTween.alpha(m_objectCoin.gameObject, 0, 0.5f);
     }
-    void Coin_AddCoinRoutine()
+    void Coin_AddCoinRoutine(object p_coinObject)
     {
+        GameObject currentCoinObject = (GameObject)p_coinObject;
         GameScene.instance.AddCoins(1, false);
         currentCoinObject.SetActive(false);
 
@@ -306,8 +306,7 @@ public class FDCharacter : MonoBehaviour
             
                 m_CoinBarRect.GetWorldCorners(v);
                 Vector3 targetPos = Camera.main.ScreenToWorldPoint(v[2]);
-            LeanTween.move(coll.gameObject, GameScene.instance.GetMode() == 1 ? new Vector3(targetPos.x+100.0f, targetPos.y + 175.0f, targetPos.z - 100.0f ) : targetPos, 0.4f).setOnComplete(Coin_AddCoinRoutine).setEase(LeanTweenType.easeInQuad);
-            currentCoinObject = coll.gameObject;
+            LeanTween.move(coll.gameObject, GameScene.instance.GetMode() == 1 ? new Vector3(targetPos.x+100.0f, targetPos.y + 175.0f, targetPos.z - 100.0f ) : targetPos, 0.4f).setOnComplete(Coin_AddCoinRoutine, coll.gameObject).setEase(LeanTweenType.easeInQuad);
 
             coll.gameObject.GetComponent<BoxCollider2D>().enabled = false;
 

@@ -18,7 +18,7 @@ public class PlatformSpinning : MonoBehaviour
 
     void Rotate180()
     {
-        LeanTween.rotateLocal(gameObject, new Vector3(0, 0, 180), 1).setOnComplete(Pause1);
+        LeanTween.rotateLocal(m_objectToSpin, new Vector3(0, 0, 180), 1).setOnComplete(Pause1);
     }
 
     void Pause1()
@@ -28,7 +28,7 @@ public class PlatformSpinning : MonoBehaviour
 
     void Rotate360()
     {
-        LeanTween.rotateLocal(gameObject, new Vector3(0, 0, 360), 1).setOnComplete(Pause2);
+        LeanTween.rotateLocal(m_objectToSpin, new Vector3(0, 0, 360), 1).setOnComplete(Pause2);
     }
 
     void Pause2()

@@ -589,7 +589,7 @@ public class PoleObject : MonoBehaviour
 
         float _currentTime = 0;
         float _currentAlpha = 1;
-        while (_currentTime != -1)
+        while (_currentTime != 1)
         {
             yield return new WaitForEndOfFrame();
 

@@ -25,6 +25,6 @@ public class StageBlock_Generic : StageBlock
     void RandomizePosition(BlockObj _WhichObject, float _xPos)
     {
         Transform _TargetObj = m_BlockObjects[(int)_WhichObject];
-        _TargetObj.localPosition = new Vector3(_xPos, -42, Random.Range(_TargetObj.position.z - 30, -92));
+        _TargetObj.localPosition = new Vector3(_xPos, -42, Random.Range(-30f, -92f));
     }
 }

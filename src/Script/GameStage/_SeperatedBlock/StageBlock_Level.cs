@@ -23,6 +23,6 @@ public class StageBlock_Level : StageBlock
     void RandomizePosition(Transform _whichObj, float _xPos)
     {
         Transform _TargetObj = _whichObj;
-        _TargetObj.localPosition = new Vector3(_xPos, -42, Random.Range(_TargetObj.position.z - 30, -92));
+        _TargetObj.localPosition = new Vector3(_xPos, -42, Random.Range(-30f, -92f));
     }
 }
