@@ -396,7 +396,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance
 
         poleObject.Spawn(chosenTuningOption, currentXIndex);
 
-        bool _shouldLandSx = Random.Range(0, 100) > 50;
+        bool _shouldSpawnSubs = Random.Range(0, 100) > 50;
 
         if (yMoveDirection == 0)
         {
@@ -504,7 +504,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance
 
         currentX += pipeSpawnDistance;
 
-        if (_shouldLandSx)
+        if (_shouldSpawnSubs)
         {
             currentX += 30f;
         }
@@ -537,10 +537,10 @@ public class FDGamesceneLevelMode : FDGamesceneInstance
 
         m_currentPoles.Add(spawnObject);
 
-        int _diffYPos = m_CurrentLevel - m_currentPoles.Count;
-        if (_diffYPos > 0)
+        int _polesLeftAfter = m_CurrentLevel - m_currentPoles.Count;
+        if (_polesLeftAfter > 0)
         {
-            poleObject.setPosText(_diffYPos, true);
+            poleObject.setPosText(_polesLeftAfter, true);
         }
         else
         {
@@ -549,7 +549,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance
         }
 
         // CREATE SUBS ONLY IF DIFFERENCE IS MORE THAN ZERO
-        if(_shouldLandSx && _diffYPos > 0)
+        if(_shouldSpawnSubs && _polesLeftAfter > 0)
         {
             poleObject.SpawnSubs(1);
         }
@@ -558,7 +558,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance
 
         if (m_CurrentLevel >= 5)
         {
-            if (_diffYPos == 0)
+            if (_polesLeftAfter == 0)
             { // IS FLAG
                 _setGapDist = Random.Range(0.1825f, 0.225f);
             }
@@ -566,7 +566,7 @@ public class FDGamesceneLevelMode : FDGamesceneInstance
             {
                 _setGapDist = currentXIndex > 40 ? 0.18f : currentXIndex > 30 ? 0.20f : currentXIndex > 20 ? 0.22f: currentXIndex > 10 ? 0.24f : 0.26f;
 
-                if (_diffYPos < 3)
+                if (_polesLeftAfter < 3)
                 {// LAKWATSERO MODE
                     _setGapDist = Mathf.Clamp(_setGapDist - 0.02f, 0.18f, float.PositiveInfinity);
                 }

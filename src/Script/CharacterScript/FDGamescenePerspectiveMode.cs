@@ -219,11 +219,11 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
         DequeueNextPipe();
         SpawnPole();
 
-        int randomColor = Mathf.FloorToInt(GameScene.instance.GetScore() / 5f);
-        if (randomColor >= m_listCameraColors.Count - 1)
-            randomColor = m_listCameraColors.Count - 1;
+        int colorIndex = Mathf.FloorToInt(GameScene.instance.GetScore() / 5f);
+        if (colorIndex >= m_listCameraColors.Count - 1)
+            colorIndex = m_listCameraColors.Count - 1;
 
-        setBackgroundColor(m_listCameraColors[randomColor]);
+        setBackgroundColor(m_listCameraColors[colorIndex]);
         
         if (GameScene.instance.GetScore() > 2)
         {
@@ -267,7 +267,7 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
 
         m_poleColorRounder++;
 
-        int goingDown = 0;
+        int yMoveDirection = 0;
         float incrementFactor = Random.Range(30f, 90f);
 
         float randomFactor = 60;
@@ -276,25 +276,25 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
 
 
         p.Spawn(currentTuning, currentXIndex);
-        bool input7 = false;
+        bool isSub = false;
 
-        if (goingDown == 0)
+        if (yMoveDirection == 0)
         {
             if (Random.Range(0, 100) > 50)
             {
-                goingDown = -1;
+                yMoveDirection = -1;
             }
             else
             {
-                goingDown = 1;
+                yMoveDirection = 1;
             }
         }
 
         if (m_currentPoleY == POLE_MAX_HEIGHT)
-            goingDown = -1;
+            yMoveDirection = -1;
         else if (m_currentPoleY == POLE_MIN_HEIGHT)
         {
-            goingDown = 1;
+            yMoveDirection = 1;
         }
 
 
@@ -313,7 +313,7 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
         }
         incrementFactor = 200;
 
-        if (goingDown == 1)
+        if (yMoveDirection == 1)
         {
             switch (currentTuning)
             {
@@ -359,7 +359,7 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
             randomFactor *= 0.7f;
         }
         p.m_debugTuning = currentTuning;
-        if (goingDown == 1)
+        if (yMoveDirection == 1)
             m_currentPoleY += randomFactor;
         else
             m_currentPoleY -= randomFactor;
@@ -374,7 +374,7 @@ public class FDGamescenePerspectiveMode : FDGamesceneInstance
 
         currentX += incrementFactor;
 
-        if (input7)
+        if (isSub)
         {
             currentX += 30;
         }

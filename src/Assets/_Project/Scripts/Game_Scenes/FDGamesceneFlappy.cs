@@ -236,15 +236,15 @@ public class FDGamesceneFlappy : FDGamesceneInstance
 		LeanTween.cancel(pole);
 		pole.GetComponent<PoleObject>().Reset();
 
-		int C = Mathf.FloorToInt((float)currentXIndex/10);
-		if( C >= 2 )
+		int colorIndex = Mathf.FloorToInt((float)currentXIndex/10);
+		if( colorIndex >= 2 )
 		{
-			C = 2;
+			colorIndex = 2;
 		}
-		pole.GetComponent<PoleObject>().SetPipeColor(C);
+		pole.GetComponent<PoleObject>().SetPipeColor(colorIndex);
 		m_poleColorRounder++;
 
-		int isPole = 0;
+		int yMoveDirection = 0;
 
 		float xPosDistance = Random.Range(30f, 90f);
 		float ypos = 60;
@@ -272,25 +272,25 @@ public class FDGamesceneFlappy : FDGamesceneInstance
 		
 		pole.GetComponent<PoleObject>().Spawn(type, currentXIndex);
 
-		if( isPole == 0 )
+		if( yMoveDirection == 0 )
 		{
 			if( Random.Range(0, 100) > 50 )
 			{
-				isPole = -1;
+				yMoveDirection = -1;
 			}
 			else
 			{
-				isPole = 1;
+				yMoveDirection = 1;
 			}
 		}
 		
 		if( m_currentPoleY == POLE_MAX_HEIGHT )
 		{
-			isPole = -1;
+			yMoveDirection = -1;
 		}
 		else if( m_currentPoleY == POLE_MIN_HEIGHT )
 		{
-			isPole = 1;
+			yMoveDirection = 1;
 		}
 		
 		ran = Random.Range(0, 100);
@@ -309,7 +309,7 @@ public class FDGamesceneFlappy : FDGamesceneInstance
 
 		xPosDistance = 100;
 
-		if( isPole == 1 )
+		if( yMoveDirection == 1 )
 		{
 			switch( type )
 			{
@@ -374,7 +374,7 @@ public class FDGamesceneFlappy : FDGamesceneInstance
 			}
 		}
 
-		if( isPole == 1 )
+		if( yMoveDirection == 1 )
 		{
 			m_currentPoleY += ypos;
 		}
@@ -405,10 +405,10 @@ public class FDGamesceneFlappy : FDGamesceneInstance
 		
 		int random = m_listSpawnTuningType[m_currentSpawnTuningTypeCount%m_listSpawnTuningType.Count];
 		random = UnityEngine.Random.Range(0, 100) % 4;
-		float attempt = (float)(currentXIndex-1) / 5;
-		attempt = (Mathf.FloorToInt(attempt));
+		float behaviorStage = (float)(currentXIndex-1) / 5;
+		behaviorStage = (Mathf.FloorToInt(behaviorStage));
 		
-		switch( (int)attempt )
+		switch( (int)behaviorStage )
 		{
 			case 0:
 				pole.GetComponent<PoleObject>().Behavior_GapFixed();
