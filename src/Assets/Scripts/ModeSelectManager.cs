@@ -15,7 +15,7 @@ public class ModeSelectManager : MonoBehaviour {
 	{
 		m_idx = -1;
 		int selectedPos = GameScene.instance.GetCurrentMode();
-		Debug.Log(string.Empty + m_listOfModeEntries.Count);
+		Debug.Log("" + m_listOfModeEntries.Count);
 		foreach (ModesEntry modeEntry in m_listOfModeEntries)
 		{
 			m_idx++;

@@ -284,7 +284,7 @@ public class PoleObject : MonoBehaviour
         m_gapDistanceTuning = UnityEngine.Random.Range(m_difficultyChange.x, m_difficultyChange.y);
 
         int bestScore = GameScene.instance.GetBestScore();
-        int bestModifier = Mathf.FloorToInt((float)bestScore / (float)10);
+        int bestModifier = Mathf.FloorToInt((float)bestScore / 10f);
 
         if (m_currentIndex > 50 - bestScore)
         {

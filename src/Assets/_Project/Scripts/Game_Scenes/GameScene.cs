@@ -181,7 +181,7 @@ public class GameScene : MonoBehaviour
 		{
 			PlayerPrefs.Save();
 		}
-		m_textCoins.text = string.Empty + GetCurrentCoins();
+		m_textCoins.text = "" + GetCurrentCoins();
 	}
 
 	public int GetCurrentCoins()
@@ -204,7 +204,7 @@ public class GameScene : MonoBehaviour
 	/////////////////////////////////////////////////////////////////////////////////////
 	public void setScoreText(int p_score)
 	{
-		m_textScore.text = string.Empty + p_score;
+		m_textScore.text = "" + p_score;
 	}
 
 	public GameObject getScorePanelRect
